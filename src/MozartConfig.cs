@@ -17,18 +17,18 @@ namespace MozartConfig
         {
             GetCommandLineOptions();
 
+            EVRELOROfficeInterface.MOIOffice moiOfficeApp = null;
             try 
             {
                 EVRELOROfficeInterface.EnumMOIErrorStatus errorStatus;
                 EVRELOROfficeInterface.ConfigOptions configOptions = null;
 
                 if (_trace) MessageBox.Show("[1/11]: Construct new CallaVia Office instance...");
-                EVRELOROfficeInterface.MOIOffice moiOfficeApp = new EVRELOROfficeInterface.MOIOffice();
+                moiOfficeApp = new EVRELOROfficeInterface.MOIOffice();
 
                 if (_trace) MessageBox.Show("[2/11]: Initialize CallaVia Office...");
-                // The error status returned here is never checked, so a failed initialization
-                // surfaces only as an exception in a later step.
                 moiOfficeApp.Initialize(null, out errorStatus);
+                if (errorStatus != EVRELOROfficeInterface.EnumMOIErrorStatus.Success) throw new Exception("Initialize failed: " + errorStatus);
 
                 if (_trace) MessageBox.Show("[3/11]: Get configuration options...");
                 moiOfficeApp.GetConfigOptions(out configOptions);
@@ -64,8 +64,7 @@ namespace MozartConfig
             }
             catch (Exception e)
             {
-                // Any failure skips the remaining steps, including Uninitialize, and reports only
-                // the message text.
+                if (moiOfficeApp != null) moiOfficeApp.Uninitialize();
                 MessageBox.Show("Internal Error: " + e.Message);
                 return;
             }
